@@ -16,7 +16,7 @@ namespace EJ.Web.ScreenTemplates
 
     [Export(typeof(IScreenTemplateFactory))]
     [TargetPlatform("MobileWeb")]
-    [Template(GridTemplate.TemplateId, ScreenEditMode.RootScreen)]
+    [Template(ReportViewerTemplate.TemplateId, ScreenEditMode.RootScreen)]
     internal class ReportViewerTemplateFactory : IScreenTemplateFactory
     {
         IScreenTemplate IScreenTemplateFactory.CreateScreenTemplate()

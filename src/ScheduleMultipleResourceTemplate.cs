@@ -20,7 +20,7 @@ namespace EJ.Web.ScreenTemplates
     /// </summary>
     [Export(typeof(IScreenTemplateFactory))]
     [TargetPlatform("MobileWeb")]
-    [Template(ScheduleTemplate.TemplateId)]
+    [Template(ScheduleMultipleResourceTemplate.TemplateId)]
     internal class ScheduleMultipleResourceTemplateFactory : IScreenTemplateFactory
     {
         IScreenTemplate IScreenTemplateFactory.CreateScreenTemplate()
