@@ -51,18 +51,18 @@ namespace EJ.Web.ScreenTemplates
 
                 ContentItem collectionGroup = host.AddContentItem(host.ScreenTabPagesContentItem, propertyName, ContentItemKind.Details);
 
-                ContentItem grid = host.AddContentItem(collectionGroup, (entityType as INamedItem).Name, host.PrimaryDataSourceProperty);
-                grid.View = "EJ.Web:CollectionCustomControl";
+                ContentItem schedule = host.AddContentItem(collectionGroup, (entityType as INamedItem).Name, host.PrimaryDataSourceProperty);
+                schedule.View = "EJ.Web:CollectionCustomControl";
                 // The control value is ejSchedule, the same as the single-resource schedule. Here
                 // the two differ only in the script resource added next and in the kind recorded
                 // afterwards.
-                host.SetControlPropertyValue(grid, "EJ.Web:CollectionCustomControl", "Control", "ejSchedule");
-                host.ExpandContentItem(grid);
+                host.SetControlPropertyValue(schedule, "EJ.Web:CollectionCustomControl", "Control", "ejSchedule");
+                host.ExpandContentItem(schedule);
 
                 string code = EJ.Web.Resources.EJControlResource.ejScheduleMultipleResource;
                 // The resource must be a valid format string, with {0} for the screen name and {1}
                 // for the item name and any literal braces doubled.
-                host.AddScreenCodeBehind(string.Format(code, host.ScreenName, grid.Name));
+                host.AddScreenCodeBehind(string.Format(code, host.ScreenName, schedule.Name));
 
                 // Screen RoomScreen and entity Room give key RoomScreenRoom. Because both schedule
                 // templates build keys the same way, the last template generated for that screen

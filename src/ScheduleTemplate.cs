@@ -52,15 +52,15 @@ namespace EJ.Web.ScreenTemplates
 
                 // The item takes the entity's name, for example Event, and is bound to the primary
                 // data source.
-                ContentItem grid = host.AddContentItem(collectionGroup, (entityType as INamedItem).Name, host.PrimaryDataSourceProperty);
-                grid.View = "EJ.Web:CollectionCustomControl";
-                host.SetControlPropertyValue(grid, "EJ.Web:CollectionCustomControl", "Control", "ejSchedule");
-                host.ExpandContentItem(grid);
+                ContentItem schedule = host.AddContentItem(collectionGroup, (entityType as INamedItem).Name, host.PrimaryDataSourceProperty);
+                schedule.View = "EJ.Web:CollectionCustomControl";
+                host.SetControlPropertyValue(schedule, "EJ.Web:CollectionCustomControl", "Control", "ejSchedule");
+                host.ExpandContentItem(schedule);
 
                 string code = EJ.Web.Resources.EJControlResource.ejSchedule;
                 // Format fills {0} with the screen name and {1} with the item name, so braces
                 // meant literally in the script resource must be doubled.
-                host.AddScreenCodeBehind(string.Format(code, host.ScreenName, grid.Name));
+                host.AddScreenCodeBehind(string.Format(code, host.ScreenName, schedule.Name));
 
                 // EventScreen and entity Event give the key EventScreenEvent. An existing entry
                 // for it is overwritten with ejSchedule instead of being added again.
