@@ -46,18 +46,18 @@ namespace EJ.Web.ScreenTemplates
 
             // Entity Invoice gives InvoiceReport, and with no entity the name is
             // ReportViewerControlReport.
-            string collectionGroupName = (entityType != null ? (entityType as INamedItem).Name + "Report" : "ReportViewerControlReport");
+            string customControlName = (entityType != null ? (entityType as INamedItem).Name + "Report" : "ReportViewerControlReport");
 
             // Unlike the grid and schedule templates, this adds one custom control item with no
             // details group and no bound collection.
-            ContentItem cuscontrol = host.AddContentItem(host.ScreenTabPagesContentItem, collectionGroupName, ContentItemKind.CustomControl);
+            ContentItem customControl = host.AddContentItem(host.ScreenTabPagesContentItem, customControlName, ContentItemKind.CustomControl);
 
-            cuscontrol.View = "EJ.Web:ScreenCustomControl";
+            customControl.View = "EJ.Web:ScreenCustomControl";
 
             string code = EJ.Web.Resources.EJControlResource.ejReportViewer;
             // Braces in the report script must be doubled, since Format fills {0} with the screen
             // name and {1} with the custom control item's name.
-            host.AddScreenCodeBehind(string.Format(code, host.ScreenName, cuscontrol.Name));
+            host.AddScreenCodeBehind(string.Format(code, host.ScreenName, customControl.Name));
 
             string entityName = (entityType != null ? (entityType as INamedItem).Name : "ReportViewerControl");
             // With no entity on screen ReportScreen the key is ReportScreenReportViewerControl.
